@@ -13,7 +13,10 @@ namespace DatasetReadWrite
         {
             SRecord,
             Binary,
-            IntelHexRecord
+            IntelHexRecord,
+            // The command line's spellings.
+            Srec = SRecord,
+            Hex = IntelHexRecord
         }
 
         /// <summary>

@@ -1,8 +1,11 @@
 using DatasetReadWrite.Dataset;
-using DatasetReadWrite.RecordFile;
+using static DatasetReadWrite.RecordFile;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
+using System.Windows.Forms;
+using DatasetReadWrite;
 
 namespace DatasetReadWriteApplication
 {
@@ -122,6 +125,99 @@ namespace DatasetReadWriteApplication
             }
 
             return true;
+        }
+    }
+
+    static class Program
+    {
+        const string Usage =
+@"Usage: DatasetReadWriteApplication.exe FILE... \o:OUTPUT [switch...]
+Merges the input files (.s19/.mot S-record, .hex Intel HEX, .bin binary) in the order given;
+a later file's byte wins at an address that an earlier one filled. Values are hexadecimal.
+  \o:FILE      the output file; without it this help is shown and nothing is written
+  \rt:s|b|h    output format: S-record (the default), binary, Intel HEX
+  \sa:ADDR     places the merged data so that its lowest address is ADDR
+  \g:f:XX      fills every gap between the lowest and highest address with the byte XX
+  \g:r         removes the gaps
+  \take:A,B    keeps only the addresses A to B
+  \trim:A,B    cuts the addresses A to B out
+  \?           shows this help
+With no arguments the window opens.";
+
+        [STAThread]
+        static int Main(string[] args)
+        {
+            try
+            {
+                CommandLineOptions options = new CommandLineOptions();
+                if (!options.ParseArguments(args))
+                {
+                    Application.EnableVisualStyles();
+                    Application.SetCompatibleTextRenderingDefault(false);
+                    Application.Run(new MergeMemoryRecords(true));
+                }
+                else if (options.IsHelp)
+                {
+                    Console.WriteLine(Usage);
+                }
+                else
+                {
+                    Merge(options);
+                }
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine(ex.Message);
+                return 1;
+            }
+        }
+
+        /// <summary>
+        /// Merges the input files in order as the window does, then moves, fills or removes
+        /// gaps, takes and trims, and writes the output.
+        /// </summary>
+        static void Merge(CommandLineOptions options)
+        {
+            RecordFile merged_file = new RecordFile(16, options.OutputType);
+            MemoryRecord image = merged_file.MemoryRecord;
+            foreach (FileInfo fi in options.InputFiles)
+            {
+                if (!fi.Exists)
+                { throw new FileNotFoundException("File " + fi.FullName + " not found!"); }
+                using (FileStream fileStream = fi.OpenRead())
+                {
+                    image.MergeMemoryRecords(new RecordFile(fileStream, fi.Extension.ToLower() == ".bin").MemoryRecord);
+                }
+            }
+            if (options.StartAddress.HasValue && image.Data.Count > 0)
+            {
+                uint lowest = image.Data.Min(d => d.Address);
+                foreach (HexData d in image.Data)
+                {
+                    d.Address = d.Address - lowest + options.StartAddress.Value;
+                }
+            }
+            if (options.FillGaps >= 0)
+            {
+                image.FillAddressGapsOnData((byte)options.FillGaps);
+            }
+            if (options.RemoveGaps)
+            {
+                image.RemoveAddressGapsOnData();
+            }
+            if (options.TakeRange != null)
+            {
+                image.Data = image.Data.Where(d => d.Address >= options.TakeRange.Item1 && d.Address <= options.TakeRange.Item2).ToList();
+            }
+            if (options.TrimRange != null)
+            {
+                image.Data = image.Data.Where(d => d.Address < options.TrimRange.Item1 || d.Address > options.TrimRange.Item2).ToList();
+            }
+            using (FileStream fileStream = new FileStream(options.OutputPath, FileMode.Create))
+            {
+                merged_file.SaveRecord(fileStream);
+            }
         }
     }
 }
