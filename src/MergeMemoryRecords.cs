@@ -236,9 +236,9 @@ namespace DatasetReadWriteApplication
                 overrideFiles = new List<string>();
                 file_to_create = new FileInfo(saveFileDialogRecord.FileName);
                 RecordFile.RecordType outputRecordType = RecordFile.RecordType.Binary;
-                // The output format follows the chosen extension. Only .s19 and .bin are matched,
-                // so .mot, .hex and any other extension are written as Intel hex.
-                if (file_to_create.Extension.ToLower() == ".s19") { outputRecordType = RecordFile.RecordType.SRecord; }
+                // The output format follows the chosen extension: .s19 and .mot are S-record,
+                // .bin is binary, and .hex and any other extension are written as Intel hex.
+                if (file_to_create.Extension.ToLower() == ".s19" || file_to_create.Extension.ToLower() == ".mot") { outputRecordType = RecordFile.RecordType.SRecord; }
                 else if (file_to_create.Extension.ToLower() == ".bin") { outputRecordType = RecordFile.RecordType.Binary; }
                 else { outputRecordType = RecordFile.RecordType.IntelHexRecord; }
                 RecordFile merged_file = new RecordFile(16, outputRecordType);
