@@ -224,9 +224,10 @@ namespace DatasetReadWriteApplication
         #region BackgroundWorker
 
         /// <summary>
-        /// Runs on the worker thread and reads saveFileDialogRecord, the fill/remove flags and the
-        /// trim text boxes directly, so those must not change while it runs; Enabled = false in
-        /// buttonSave_Click keeps the form from accepting input until RunWorkerCompleted.
+        /// Runs on the worker thread and reads saveFileDialogRecord and the fill/remove flags
+        /// directly and the trim text boxes through Invoke, so those must not change while it
+        /// runs; Enabled = false in buttonSave_Click keeps the form from accepting input until
+        /// RunWorkerCompleted.
         /// </summary>
         private void backgroundWorkerMerge_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -248,17 +249,23 @@ namespace DatasetReadWriteApplication
                     backgroundWorkerMerge.ReportProgress(0, "Merging File " + fi.Name);
                     if (fi.Exists)
                     {
-                        // The read-only flag is cleared before opening and put back afterwards. If
-                        // the constructor throws, the flag is not put back.
+                        // The read-only flag is cleared before opening and put back afterwards,
+                        // also when the file cannot be read.
                         bool readOnlyCheck = fi.IsReadOnly;
                         if (readOnlyCheck) fi.IsReadOnly = false;
-                        using (FileStream fileStream = new FileStream(fi.FullName, FileMode.Open))
+                        try
                         {
-                            // Only the .bin extension decides the binary parse. S-record and Intel
-                            // hex are not told apart here.
-                            rec = new RecordFile(fileStream, (Path.GetExtension(fi.FullName).ToLower() == ".bin"));
+                            using (FileStream fileStream = new FileStream(fi.FullName, FileMode.Open))
+                            {
+                                // Only the .bin extension decides the binary parse. S-record and Intel
+                                // hex are not told apart here.
+                                rec = new RecordFile(fileStream, (Path.GetExtension(fi.FullName).ToLower() == ".bin"));
+                            }
                         }
-                        fi.IsReadOnly = readOnlyCheck;
+                        finally
+                        {
+                            fi.IsReadOnly = readOnlyCheck;
+                        }
                     }
                     else
                     { throw new FileNotFoundException("File " + fi.FullName + " not found!"); }
@@ -338,11 +345,14 @@ namespace DatasetReadWriteApplication
                     backgroundWorkerMerge.ReportProgress(1, "Trimming Data");
                     // Keeps only bytes outside the range, so the range is cut out and both ends
                     // are removed with it. For example, start 00 and end FF drop addresses 0x00
-                    // through 0xFF. Both boxes are parsed as hex for every element, and an empty
-                    // or non-hex entry throws and ends up in the error box below.
+                    // through 0xFF. Both boxes are read on the UI thread and parsed as hex for
+                    // every element, and an empty or non-hex entry throws and ends up in the error
+                    // box below.
+                    string trimStart = (string)Invoke(new Func<string>(() => textBoxTrimStart.Text));
+                    string trimEnd = (string)Invoke(new Func<string>(() => textBoxTrimEnd.Text));
                     List<HexData> resulting_data = merged_file.MemoryRecord.Data
-                        .Where(d => d.Address < Convert.ToUInt32(textBoxTrimStart.Text, 16) ||
-                        d.Address > Convert.ToUInt32(textBoxTrimEnd.Text, 16))
+                        .Where(d => d.Address < Convert.ToUInt32(trimStart, 16) ||
+                        d.Address > Convert.ToUInt32(trimEnd, 16))
                         .ToList();
                     merged_file.MemoryRecord.Data = resulting_data;
                 }
@@ -417,8 +427,10 @@ namespace DatasetReadWriteApplication
             if (_tbx.Text != "")
             {
                 // Setting Text to the same string in upper case raises TextChanged again, but the
-                // second pass changes nothing.
+                // second pass changes nothing. The caret is put back where the user left it.
+                int caret = _tbx.SelectionStart;
                 _tbx.Text = _tbx.Text.ToUpper();
+                _tbx.SelectionStart = caret;
                 try
                 {
                     fillDataValue = Convert.ToByte(_tbx.Text, 16);

@@ -219,6 +219,10 @@ namespace DatasetReadWriteApplication.Tests
                 Assert.Equal("A5", box.Text);
                 box.Text = "g";
                 Assert.Equal("A5", box.Text);
+                box.Text = "";
+                box.SelectedText = "a";
+                box.SelectedText = "b";
+                Assert.Equal("AB", box.Text);
             });
         }
 
