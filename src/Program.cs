@@ -27,13 +27,13 @@ namespace DatasetReadWriteApplication
         bool removeGaps = false;
         public bool RemoveGaps { get => removeGaps; set => removeGaps = value; }
 
-        List<System.IO.FileInfo> inputFiles = null;
-        public List<System.IO.FileInfo> InputFiles
+        List<FileInfo> inputFiles = null;
+        public List<FileInfo> InputFiles
         {
             get
             {
                 if (inputFiles == null)
-                    inputFiles = new List<System.IO.FileInfo>();
+                    inputFiles = new List<FileInfo>();
                 return inputFiles;
             }
             set => inputFiles = value;
@@ -57,12 +57,12 @@ namespace DatasetReadWriteApplication
             // Every argument not starting with a backslash counts as an input file, including
             // misspelled switches without one.
             foreach (String file in args.Where(i => !i.StartsWith(@"\")))
-                InputFiles.Add(new System.IO.FileInfo(file));
+                InputFiles.Add(new FileInfo(file));
 
             // A missing output switch turns on help, yet parsing continues and still returns true.
             if (args.Any(i => i.StartsWith(@"\o:")))
             {
-                outputPath = args.Where(i => i.StartsWith(@"\o:")).First().ToString();
+                outputPath = args.Where(i => i.StartsWith(@"\o:")).First();
                 outputPath = outputPath.Substring(@"\o:".Length);
             }
             else
@@ -71,7 +71,7 @@ namespace DatasetReadWriteApplication
             if (args.Any(i => i.StartsWith(@"\rt:")))
             {
                 // An unknown format letter keeps the default S-record type.
-                switch (args.Where(i => i.StartsWith(@"\rt:")).First().ToString().Substring(@"\rt:".Length))
+                switch (args.Where(i => i.StartsWith(@"\rt:")).First().Substring(@"\rt:".Length))
                 {
                     case "s":
                         OutputType = RecordType.Srec;
@@ -90,12 +90,12 @@ namespace DatasetReadWriteApplication
                 // Only the first "\sa:" switch is read; the value is hexadecimal without a prefix,
                 // so "\sa:8000" gives 0x8000 (32768), and a value over FFFFFFFF throws
                 // OverflowException.
-                startAddress = Convert.ToUInt32(args.Where(i => i.StartsWith(@"\sa:")).First().ToString().Substring(@"\sa:".Length),16);
+                startAddress = Convert.ToUInt32(args.Where(i => i.StartsWith(@"\sa:")).First().Substring(@"\sa:".Length),16);
             }
 
             if (args.Any(i => i.StartsWith(@"\take:")))
             {
-                String[] range = args.Where(i => i.StartsWith(@"\take:")).First().ToString().Substring(@"\take:".Length).Split(",".ToCharArray(),StringSplitOptions.RemoveEmptyEntries);
+                String[] range = args.Where(i => i.StartsWith(@"\take:")).First().Substring(@"\take:".Length).Split(",".ToCharArray(),StringSplitOptions.RemoveEmptyEntries);
                 // Both ends are hex; "\take:1000,1FFF" gives (0x1000, 0x1FFF). Fewer than two
                 // entries after empty ones are removed throws IndexOutOfRangeException.
                 TakeRange = new Tuple<uint, uint>( Convert.ToUInt32(range[0],16),Convert.ToUInt32(range[1],16));
@@ -103,7 +103,7 @@ namespace DatasetReadWriteApplication
 
             if (args.Any(i => i.StartsWith(@"\trim:")))
             {
-                String[] range = args.Where(i => i.StartsWith(@"\trim:")).First().ToString().Substring(@"\trim:".Length).Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                String[] range = args.Where(i => i.StartsWith(@"\trim:")).First().Substring(@"\trim:".Length).Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 TrimRange = new Tuple<uint, uint>(Convert.ToUInt32(range[0], 16), Convert.ToUInt32(range[1], 16));
             }
 
@@ -111,12 +111,12 @@ namespace DatasetReadWriteApplication
             {
                 // Only the single character after "\g:" picks the mode; any other letter leaves
                 // both gap settings unchanged.
-                switch (args.Where(i => i.StartsWith(@"\g:")).First().ToString().Substring(@"\g:".Length, 1))
+                switch (args.Where(i => i.StartsWith(@"\g:")).First().Substring(@"\g:".Length, 1))
                 {
                     case "f":
                         // The byte is read from the first "\g:f:" switch, so "\g:f:FF" gives 255;
                         // a value above FF overflows a byte and throws.
-                        fillGaps = Convert.ToByte(args.Where(i => i.StartsWith(@"\g:f:")).First().ToString().Substring(@"\g:f:".Length), 16);
+                        fillGaps = Convert.ToByte(args.Where(i => i.StartsWith(@"\g:f:")).First().Substring(@"\g:f:".Length), 16);
                         break;
                     case "r":
                         removeGaps = true;
