@@ -326,7 +326,7 @@ namespace DatasetReadWriteApplication
                             // round.
                             foreach (SRecordLine l in special_instructions.Where(l => l is SRecordLine))
                             {
-                                (merged_file.MemoryRecord as SRecord).Lines.Add(l as SRecordLine);
+                                (merged_file.MemoryRecord as SRecord).Lines.Add(l);
                                 merged_file.MemoryRecord.HaveSpecialLines = true;
                             }
                         }
@@ -334,7 +334,7 @@ namespace DatasetReadWriteApplication
                         {
                             foreach (HexRecordLine l in special_instructions.Where(l => l is HexRecordLine))
                             {
-                                (merged_file.MemoryRecord as HexRecord).Lines.Add(l as HexRecordLine);
+                                (merged_file.MemoryRecord as HexRecord).Lines.Add(l);
                                 merged_file.MemoryRecord.HaveSpecialLines = true;
                             }
                         }
@@ -350,11 +350,10 @@ namespace DatasetReadWriteApplication
                     // box below.
                     string trimStart = (string)Invoke(new Func<string>(() => textBoxTrimStart.Text));
                     string trimEnd = (string)Invoke(new Func<string>(() => textBoxTrimEnd.Text));
-                    List<HexData> resulting_data = merged_file.MemoryRecord.Data
+                    merged_file.MemoryRecord.Data = merged_file.MemoryRecord.Data
                         .Where(d => d.Address < Convert.ToUInt32(trimStart, 16) ||
                         d.Address > Convert.ToUInt32(trimEnd, 16))
                         .ToList();
-                    merged_file.MemoryRecord.Data = resulting_data;
                 }
                 backgroundWorkerMerge.ReportProgress(1, "Saving Record");
                 // overwriteReadOnly is true here only after the user agreed to overwrite, or when
